@@ -69,9 +69,7 @@ namespace Ixlelin.UserPanel
                      _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "ARE_DT";
 					
 					 _UID02206BV.ZZPanels["UID02206B","lookup"] = _UID02206BV.ZZLookup;
-                     // The saved column is the lookup text itself, not "ARE_DT", so a later
-                     // ACTIVETAB restores the text as ZZWebOption.
-                     _UID02206BV.ZZPanels["UID02206B","column"] =  _UID02206BV.ZZLookup;		
+                     _UID02206BV.ZZPanels["UID02206B","column"] =  "ARE_DT";		
 				}
 				
 			

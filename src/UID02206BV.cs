@@ -553,11 +553,11 @@ namespace Ixlelin.UserPanel
 				{
 					objzcdf_object = new WebDateBox();
 				}
-				else if (objZZCDF_objXML.getValue("CDF_CODE")=="L")
+				else if (objZZCDF_objXML.getValue("CDF_TP_CODE")=="L")
 				{
 					objzcdf_object = new WebCheckBox();
 				}
-				else if (objZZCDF_objXML.getValue("CDF_CODE")=="N")
+				else if (objZZCDF_objXML.getValue("CDF_TP_CODE")=="N")
 				{
 					objzcdf_object = new WebFloatBox();
 				}
