@@ -15,9 +15,10 @@ using Xunit;
 namespace Ixlelin.Tests
 {
     /// <summary>Each test starts on a fresh copy of db/ixlelin.sql and drives the screen as the page posts it.</summary>
-    public abstract class Screen
+    public abstract class Screen : IDisposable
     {
         protected static readonly string DbName = ZZGeneral.DbName();
+        private readonly List<StreamContext> _Contexts = new List<StreamContext>();
 
         protected Screen()
         {
@@ -120,9 +121,17 @@ namespace Ixlelin.Tests
             return objModel;
         }
 
-        protected static StreamContext Writeable()
+        /// <summary>A writeable context, closed (what it did not commit rolled back) when the test ends.</summary>
+        protected StreamContext Writeable()
         {
-            return new StreamContext(DbName) { Writeable = true };
+            var objTrans = new StreamContext(DbName) { Writeable = true };
+            _Contexts.Add(objTrans);
+            return objTrans;
+        }
+
+        public void Dispose()
+        {
+            _Contexts.ForEach(c => c.Close());
         }
     }
 }
