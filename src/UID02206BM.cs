@@ -1048,6 +1048,7 @@ namespace Ixlelin.UserPanel
 
             // UpdateCondition limits the match to rows this user may change. A row outside those
             // rights ends as DataNotFd.
+            _DataPermission.TABLE_NAME = "AREDTLM";
             _DataPermission.UpdateCondition(this.objCondition);
 
             EntityObject objUpdate = this.Trans.RetrieveEntity(this.objRetrieveEntity);
