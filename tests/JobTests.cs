@@ -173,5 +173,22 @@ namespace Ixlelin.Tests
             sPage = Click(sPage, "2");
             Assert.Equal(new[] { "RV2612001016", "RV2612001017" }, Grid(sPage));
         }
+
+        [Fact]
+        public void PostedVoucherRefusesSaveAndDeleteAndStoresNothing()
+        {
+            string sPage = Open("DEMO", "RV2612002");
+
+            Assert.Equal(new[] { "ODTP_STATUS VoucherPosted POSTED" }, Exceptions(Click(Click(sPage, "New"), "Save", "Txt_AREDTLM_ARE_CCY_AMT=50")));
+            Assert.Equal(new[] { "ODTP_STATUS VoucherPosted POSTED" }, Exceptions(Click(sPage, "Delete")));
+            Assert.Equal("3|1", Sql("SELECT (SELECT COUNT(*) FROM AREDTLM) || '|' || (SELECT LAST_NO FROM ZZHDKEY WHERE LNK_VALUE = 'RV2612002')"));
+        }
+
+        [Fact]
+        public void AuditFieldsShowOnlyWithTheSecurityCodeRight()
+        {
+            Assert.Contains("<label>Added By</label>", Open("DEMO"));
+            Assert.DoesNotContain("<label>Added By</label>", Open("CLERK"));
+        }
     }
 }
