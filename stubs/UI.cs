@@ -112,7 +112,7 @@ namespace Ixlelin.Framework.UI
 
         internal override string Input(bool editable, StreamContext trans)
         {
-            if (Browser == null || !editable) return base.Input(editable, trans);
+            if (Browser == null) return base.Input(editable, trans);
             string[] arrField = Browser.ACTIVE_FIELD.Split('.');
             var objList = new StringBuilder("<datalist id=\"" + Window.H(Name) + "_list\">");
             foreach (var item in trans.Rows("SELECT DISTINCT " + arrField[1] + " AS VALUE FROM " + arrField[0] + " ORDER BY 1"))

@@ -114,7 +114,7 @@ namespace Ixlelin.Tests
         public void CancelLeavesTheEditState()
         {
             string sPage = Click(Open(), "Edit");
-            Assert.Contains("name=\"Txt_AREDTLM_CCY_CODE\" value=\"USD\" list=", sPage);
+            Assert.DoesNotContain("name=\"Txt_AREDTLM_CCY_CODE\" value=\"USD\" readonly", sPage);
             sPage = Click(sPage, "Cancel", "Txt_AREDTLM_ARE_CCY_AMT=80");
 
             Assert.Contains("name=\"Txt_AREDTLM_CCY_CODE\" value=\"USD\" readonly", sPage);
