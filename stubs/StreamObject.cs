@@ -35,7 +35,7 @@ namespace Dot.StreamObject
 
         public bool Writeable { get; set; }
         /// <summary>Named statement parameters that ZZQLite adds and QueryRows binds.</summary>
-        public Dictionary<string, object> Parameters { get; } = new Dictionary<string, object>();
+        internal Dictionary<string, object> Parameters { get; } = new Dictionary<string, object>();
 
         public StreamContext(string dbName)
         {
