@@ -115,10 +115,10 @@ namespace Ixlelin.UserPanel
             }
 
             
-            // SIGN_CODE is tested by position inside this literal. Only an IndexOf result below
-            // zero is reported as InvalidData.
+            // SIGN_CODE must be one of the codes listed in this literal; an empty one is reported
+            // as DataMiss below.
             String strType = "{D,C}";
-            if (strType.IndexOf(_Entity.SIGN_CODE) < 0)
+            if (_Entity.SIGN_CODE != "" && Array.IndexOf(strType.Trim('{', '}').Split(','), _Entity.SIGN_CODE) < 0)
             {
                 _Entity.Exceptions.Add(new LogisticException("SIGN_CODE", "InvalidData", _Entity.SIGN_CODE));
             }
@@ -434,8 +434,8 @@ namespace Ixlelin.UserPanel
             QueryRows objSearch = new QueryRows(this.Trans);
 
             objSearch.CommandText = objQLite.SQLStatement;
-            // The reader itself is capped at ten rows, whatever Restrict was set to.
-            objSearch.Top = 10;
+            // The reader reads as many rows as Restrict, the look-ahead row included.
+            objSearch.Top = objMake.Restrict;
             objSearch.Open();
 
             Wxf oWxf = new Wxf();

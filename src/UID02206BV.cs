@@ -408,7 +408,7 @@ namespace Ixlelin.UserPanel
 			objAREDTLM_ACC_CODEBrw.Data_Viewer="";
 			objAREDTLM_ACC_CODEBrw.ACTIVE_FIELD="ACCDTBM.ACC_CODE";
 			objAREDTLM_ACC_CODE.OnBlurEvents = "RefreshData('UGET0104A','XREF','Txt_AREDTLM_ACC_CODE');";
-			objAREDTLM_ACC_CODE.OnBlurEvents = "RefreshData('UGET0089A','VIEW','Txt_AREDTLM_ACC_CODE');";
+			objAREDTLM_ACC_CODE.OnBlurEvents = "RefreshData('UGET0104A','VIEW','Txt_AREDTLM_ACC_CODE');";
 			objAREDTLM_ACC_CODE.UGET_CODE = "UGET0104A";
 
 			objVARIABLE_ACC_NAME01.Name="Txt_VARIABLE_ACC_NAME01";
