@@ -118,7 +118,7 @@ namespace Ixlelin.UserPanel
             // SIGN_CODE must be one of the codes listed in this literal; an empty one is reported
             // as DataMiss below.
             String strType = "{D,C}";
-            if (_Entity.SIGN_CODE != "" && Array.IndexOf(strType.Trim('{', '}').Split(','), _Entity.SIGN_CODE) < 0)
+            if (!Util.IsNullOrEmpty(_Entity.SIGN_CODE) && Array.IndexOf(strType.Trim('{', '}').Split(','), _Entity.SIGN_CODE) < 0)
             {
                 _Entity.Exceptions.Add(new LogisticException("SIGN_CODE", "InvalidData", _Entity.SIGN_CODE));
             }
