@@ -249,7 +249,7 @@ namespace Ixlelin.UserPanel
 			{
 				// LogisticException is shown to the user; any other exception is only traced.
 				_UID02206BV.Exceptions.Add(le);
-				ZZTrace.Error(ZFILE_NAME,(Exception)le);	
+				ZZTrace.Error(ZFILE_NAME,le);	
 				
 				// A failing rollback is traced but not rethrown, so the finally block still runs.
 				try{
@@ -282,8 +282,6 @@ namespace Ixlelin.UserPanel
 			_UID02206BV.OnInit(objHttpContext);
 
 			DbName = _UID02206BV.DbName;			
-					
- 			DbName = _UID02206BV.DbName;
 
 			ZZEventArgs = _UID02206BV.ZZEventArgs;
             ZZVIEW_STATUS_CODE = _UID02206BV.ZZVIEW_STATUS_CODE;
