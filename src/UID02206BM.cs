@@ -442,49 +442,47 @@ namespace Ixlelin.UserPanel
 
             oWxf.XDeclareStart();
 
-            foreach (var item in objQLite.AttributeMappings)
+            foreach (AttributeMapping objItem in objQLite.AttributeMappings)
             {
-                AttributeMapping objItem = item;
                 oWxf.XDeclare(objItem);
             }
             oWxf.XDeclareFinal();
 
-            ZZCOLUMN objZZ = new ZZCOLUMN();
-            objZZ.Trans = this.Trans;
+            ZZCOLUMN objColumn = new ZZCOLUMN();
+            objColumn.Trans = this.Trans;
             
             while (objSearch.EOF == false)
             {
                 
-                string sTemp = "";
+                string sPkData = "";
 
                 oWxf.AddNew();
 
                 Int32 i = 0;
                 // Values are read by position. This works only because AttributeMappings is in the
                 // same order as the SELECT columns that objQLite produced.
-                foreach (var item in objQLite.AttributeMappings)
+                foreach (AttributeMapping objItem in objQLite.AttributeMappings)
                 {
-                    AttributeMapping objItem = item;
                     var objValue = objSearch[i];
 
                     oWxf[objItem.Name] = objValue;
 
                     // Only columns flagged as primary key in ZZCOLUMN go into PK_DATA. Each one is
                     // a Base64 "COLUMN=value" string, and the parts are joined by "|".
-                    objZZ.getDefault(objItem.TableName , objItem.ColumnName);
-                    if (objZZ.PK_COLUMN_BIT == true)
+                    objColumn.getDefault(objItem.TableName , objItem.ColumnName);
+                    if (objColumn.PK_COLUMN_BIT == true)
                     {
-                        if (sTemp != "")
+                        if (sPkData != "")
                         {
-                            sTemp += "|";
+                            sPkData += "|";
                         }
 
-                        sTemp += Framework.Util.ZZGeneral.Base64Encoder(objItem.ColumnName + "=" + objValue);
+                        sPkData += ZZGeneral.Base64Encoder(objItem.ColumnName + "=" + objValue);
                     }
                     i++;
                 }
                 
-                oWxf.PK_DATA = sTemp;
+                oWxf.PK_DATA = sPkData;
 
                 oWxf.Update();
                 
@@ -511,8 +509,6 @@ namespace Ixlelin.UserPanel
                 return _Entity;
             }
 
-
-            var objLists = new List<UID02206BE>();
 
             CriteriaRetrieve objRetrieve = new CriteriaRetrieve(typeof(AREDTLMEntity));
             objRetrieve.Top = objEventArgs.Top;
@@ -644,36 +640,36 @@ namespace Ixlelin.UserPanel
                 this.objCondition.Equals("ARE_NO", _Entity.ARE_NO);
             }
 
-            var objArrayList1 = this.Trans.RetrieveEntitys<AREDTLMEntity>(objRetrieve);
+            var objLines = this.Trans.RetrieveEntitys<AREDTLMEntity>(objRetrieve);
 
-            ZZTrace.Debug(ZFILE_NAME,"...123456...["+objArrayList1.Count);
+            ZZTrace.Debug(ZFILE_NAME,"...123456...["+objLines.Count);
 
            // An empty result is reported by move type: DataEOF for NEXT, DataBOF for PREV and
            // DataBlank for FIRST/LAST. LOOKUP and ACTIVETAB return the entity unchanged.
-           if (objArrayList1.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
+           if (objLines.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
             {
                 _Entity.Exceptions.Add(new LogisticException("ARE_DT", "DataEOF", "DataEOF"));
                 return _Entity;
             } 
-            else if (objArrayList1.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
+            else if (objLines.Count == 0 && objEventArgs.UDEF_CODE == "PREV")
             {
                 _Entity.Exceptions.Add(new LogisticException("ARE_DT", "DataBOF", "DataBOF"));
                 return _Entity;
             }
-            else if(objArrayList1.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST" ))
+            else if(objLines.Count == 0 && (objEventArgs.UDEF_CODE == "FIRST" || objEventArgs.UDEF_CODE == "LAST" ))
             {
                 _Entity.Exceptions.Add(new LogisticException("ARE_DT", "DataBlank", "DataBlank"));
                 return _Entity;
             }
-            else if(objArrayList1.Count == 0 && (objEventArgs.UDEF_CODE == "LOOKUP" ))
+            else if(objLines.Count == 0 && (objEventArgs.UDEF_CODE == "LOOKUP" ))
             {
 
             }
-            else if(objArrayList1.Count == 0 && (objEventArgs.UDEF_CODE == "ACTIVETAB" ))
+            else if(objLines.Count == 0 && (objEventArgs.UDEF_CODE == "ACTIVETAB" ))
             {
 
             }
-            else if(objArrayList1.Count == 0)
+            else if(objLines.Count == 0)
             {
                 // An empty CANCEL still marks the entity Verified, so the screen leaves its edit
                 // state.
@@ -687,7 +683,7 @@ namespace Ixlelin.UserPanel
             else
             {
                 // Only the first row is used. Its ordering was set by the branch above.
-                var objEntity = objArrayList1[0];
+                var objEntity = objLines[0];
 
                 
                 /* -- Manage Debug Mode.... -- */
