@@ -65,7 +65,7 @@ namespace Ixlelin.UserPanel
         #endregion
 
 		private List<AComponent>
-			_ZZCDFElect =new List<AComponent>();
+			_ZZCDFObjects =new List<AComponent>();
 
 		public List<LogisticException> Exceptions = new List<LogisticException>();
 
@@ -546,18 +546,18 @@ namespace Ixlelin.UserPanel
 			oXForm.AddObject(objVARIABLE_DIFF_DET_AMT);
 
 			objZZCDF.Process();
-			foreach (VContexts objZZCDF_objXML in objZZCDF.ZZCDFS)
+			foreach (VContexts objZZCDF_Field in objZZCDF.ZZCDFS)
 			{
 				AComponent objzcdf_object;
-				if (objZZCDF_objXML.getValue("CDF_TP_CODE")=="D")
+				if (objZZCDF_Field.getValue("CDF_TP_CODE")=="D")
 				{
 					objzcdf_object = new WebDateBox();
 				}
-				else if (objZZCDF_objXML.getValue("CDF_TP_CODE")=="L")
+				else if (objZZCDF_Field.getValue("CDF_TP_CODE")=="L")
 				{
 					objzcdf_object = new WebCheckBox();
 				}
-				else if (objZZCDF_objXML.getValue("CDF_TP_CODE")=="N")
+				else if (objZZCDF_Field.getValue("CDF_TP_CODE")=="N")
 				{
 					objzcdf_object = new WebFloatBox();
 				}
@@ -567,32 +567,32 @@ namespace Ixlelin.UserPanel
 				}
 				// Custom field controls are named "Txt_CDF_" plus their code, so codes must be
 				// unique per screen to keep control names distinct.
-				objzcdf_object.Name="Txt_CDF_"+objZZCDF_objXML.getValue("CDF_CODE");
-				objzcdf_object.Length=objZZCDF_objXML.getInteger("CDF_LENGTH");
+				objzcdf_object.Name="Txt_CDF_"+objZZCDF_Field.getValue("CDF_CODE");
+				objzcdf_object.Length=objZZCDF_Field.getInteger("CDF_LENGTH");
 				objzcdf_object.Height=1;
-				objzcdf_object.Decimal_Point=objZZCDF_objXML.getInteger("DECIMAL_POINT");
-				objzcdf_object.STATUS_CODE=objZZCDF_objXML.getValue("STATUS_CODE");
+				objzcdf_object.Decimal_Point=objZZCDF_Field.getInteger("DECIMAL_POINT");
+				objzcdf_object.STATUS_CODE=objZZCDF_Field.getValue("STATUS_CODE");
 				// A custom field is compulsory exactly when its column is not nullable.
-				objzcdf_object.Compulsory=!(objZZCDF_objXML.getBoolean("COLUMN_NULLABLE"));
-				if (objZZCDF_objXML.getValue("LABEL_ID")!="")
+				objzcdf_object.Compulsory=!(objZZCDF_Field.getBoolean("COLUMN_NULLABLE"));
+				if (objZZCDF_Field.getValue("LABEL_ID")!="")
 				{
-					objzcdf_object.Caption=_Captions.Caption(UID_CODE,objZZCDF_objXML.getValue("LABEL_ID"));
+					objzcdf_object.Caption=_Captions.Caption(UID_CODE,objZZCDF_Field.getValue("LABEL_ID"));
 				}
 				else
 				{
-					objzcdf_object.Caption=objZZCDF_objXML.getValue("CDF_NAME01");
+					objzcdf_object.Caption=objZZCDF_Field.getValue("CDF_NAME01");
 				}
 				objzcdf_object.COLSPAN=1;
 				objzcdf_object.ROWSPAN=1;
 				// A custom field's position comes from its stored ORDINAL. It is compared with the
 				// fixed fields' Index values, which run from 102000 to 122000 in steps of 1000, so
 				// an ordinal decides where the field lands among them.
-				objzcdf_object.Index=objZZCDF_objXML.getInteger("ORDINAL");
+				objzcdf_object.Index=objZZCDF_Field.getInteger("ORDINAL");
 				objzcdf_object.NEW_LINE =true;
 				objzcdf_object.NEW_CELL =true;
 				objzcdf_object.LINE_REVEAL = false;
-				// Custom field controls are kept in _ZZCDFElect as well as on the form.
-				_ZZCDFElect.Add(objzcdf_object);
+				// Custom field controls are kept in _ZZCDFObjects as well as on the form.
+				_ZZCDFObjects.Add(objzcdf_object);
 				oXForm.AddObject(objzcdf_object);
 			}
             #region Authorized Objects
@@ -659,7 +659,7 @@ namespace Ixlelin.UserPanel
 			objAREDTLM_XUID_CODE.NEW_LINE = true;
 			this.objAREDTLM_XUID_CODE.Name = "Txt_AREDTLM_XUID_CODE";
 			this.objAREDTLM_XUID_CODE.Caption = _Captions.Caption(UID_CODE, "lbl_XUID_CODE");
-			this.objAREDTLM_XUID_CODE.Text = "UID02206B";
+			this.objAREDTLM_XUID_CODE.Text = UID_CODE;
 			oXForm.AuthObject(this.objAREDTLM_XUID_CODE);
 			_Captions.Caption(UID_CODE,"lbl_XUID_CODE");
 
@@ -794,7 +794,7 @@ namespace Ixlelin.UserPanel
 			
 			#region Render Xform.
 			oWindow.WindowsStatus = _STATUS_DATA;
-			oWindow.UID_CODE = "UID02206B";
+			oWindow.UID_CODE = UID_CODE;
 			oWindow.Template = "";
             oWindow.Trans = Trans;
 			oWindow.Exceptions = Exceptions;
